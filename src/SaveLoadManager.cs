@@ -1,0 +1,112 @@
+using UnityEngine;
+using System.Runtime.Serialization.Formatters.Binary;
+using System.IO;
+
+public class SaveLoadManager : MonoBehaviour {
+
+	public static SaveLoadManager current;
+
+	private void Awake()
+	{
+		current = this;
+		LoadArchiveData ();
+        LoadFlowData();
+        LoadSoundData();
+    }
+
+	public void SaveFlowData()
+	{
+		BinaryFormatter bf = new BinaryFormatter();
+		FileStream file = System.IO.File.Create (Application.persistentDataPath + "/FlowData.dat");
+		FlowData data = new FlowData ();
+		data = flowData;
+
+		bf.Serialize (file, data);
+		file.Close ();
+	}
+
+	public void SaveArchiveData()
+	{
+		BinaryFormatter bf = new BinaryFormatter();
+		FileStream file = System.IO.File.Create (Application.persistentDataPath + "/ArchiveData.dat");
+		ArchiveData data = new ArchiveData ();
+		data = archiveData;
+
+		bf.Serialize (file, data);
+		file.Close ();
+	}
+
+    public void SaveSoundData()
+    {
+        BinaryFormatter bf = new BinaryFormatter();
+        FileStream file = System.IO.File.Create(Application.persistentDataPath + "/SoundData.dat");
+        SoundData data = new SoundData();
+        data = soundData;
+
+        bf.Serialize(file, data);
+        file.Close();
+    }
+
+    public void LoadFlowData()
+	{
+		if (ifExistFlowData ()) 
+		{
+			BinaryFormatter bf = new BinaryFormatter ();
+			FileStream file = System.IO.File.Open (Application.persistentDataPath + "/FlowData.dat", FileMode.Open);
+			FlowData data = (FlowData)bf.Deserialize (file);
+			flowData = data;
+			file.Close ();
+		}
+	}
+
+	public void LoadArchiveData()
+	{
+		if (ifExistArchiveData ()) 
+		{
+			BinaryFormatter bf = new BinaryFormatter ();
+			FileStream file = System.IO.File.Open (Application.persistentDataPath + "/ArchiveData.dat", FileMode.Open);
+			ArchiveData data = (ArchiveData)bf.Deserialize (file);
+			archiveData = data;
+			file.Close ();
+		}
+	}
+
+    public void LoadSoundData()
+    {
+        if (ifExistSoundData())
+        {
+            BinaryFormatter bf = new BinaryFormatter();
+            FileStream file = System.IO.File.Open(Application.persistentDataPath + "/SoundData.dat", FileMode.Open);
+            SoundData data = (SoundData)bf.Deserialize(file);
+            soundData = data;
+            file.Close();
+        }
+    }
+
+    public void DeleteFlowData()
+	{
+		if (ifExistFlowData ()) 
+		{
+			System.IO.File.Delete (Application.persistentDataPath + "/FlowData.dat");
+		}
+	}
+
+	public bool ifExistFlowData()
+	{
+		return System.IO.File.Exists (Application.persistentDataPath + "/FlowData.dat");
+	}
+
+	public bool ifExistArchiveData()
+	{
+		return System.IO.File.Exists (Application.persistentDataPath + "/ArchiveData.dat");
+	}
+
+    public bool ifExistSoundData()
+    {
+        return System.IO.File.Exists(Application.persistentDataPath + "/SoundData.dat");
+    }
+
+    public FlowData flowData = new FlowData ();
+	public ArchiveData archiveData = new ArchiveData();
+    public SoundData soundData = new SoundData();
+}
