@@ -213,7 +213,7 @@ public class DataManager : MonoBehaviour
 	/// The flow file is written only when save_flow is true. Archive, sound and all PlayerPrefs
 	/// values are written every time.
 	/// </summary>
-	public void Save(bool save_flow)
+	public void Save(bool save_flow = true)
 	{
 		if (save_flow)
 		{

@@ -141,12 +141,12 @@ public class FlowManager : MonoBehaviour
         images[2].sprite = main_exit[index];
         images[4].sprite = main_button[index];
         images[6].sprite = main_button[index];
-        if (LanguageManager.Language == "ChineseSimplified")
+        if (DataManager.Instance.Language == GAME_LANGUAGE.CHINESE_CN)
         {
             images[8].sprite = main_logos_CN[index];
             images[7].gameObject.SetActive(false);
         }
-        else if (LanguageManager.Language == "ChineseTraditional")
+        else if (DataManager.Instance.Language == GAME_LANGUAGE.CHINESE_TW)
         {
             images[8].sprite = main_logos_TW[index];
             images[7].gameObject.SetActive(false);
@@ -360,12 +360,12 @@ public class FlowManager : MonoBehaviour
     {
         if (daycode == 19800000)
         {
-            eventNameText.text = LocalizationDictionary.current.Get_Localized_Text("Tutorial");
+            eventNameText.text = LanguageManager2.Instance.getText("Tutorial");
             eventNumText.text = string.Empty;
         }
         else if (daycode == 19900000)
         {
-            eventNameText.text = LocalizationDictionary.current.Get_Localized_Text("Farewell");
+            eventNameText.text = LanguageManager2.Instance.getText("Farewell");
             eventNumText.text = string.Empty;
         }
         else
@@ -377,35 +377,35 @@ public class FlowManager : MonoBehaviour
             {
                 case 0:
                     code = "DH";
-                    eventNameText.text = LocalizationDictionary.current.Get_Localized_Text("Sweet Home");
+                    eventNameText.text = LanguageManager2.Instance.getText("Sweet Home");
                     break;
                 case 1:
                     code = "DS";
-                    eventNameText.text = LocalizationDictionary.current.Get_Localized_Text("Depression and Delusion");
+                    eventNameText.text = LanguageManager2.Instance.getText("Depression and Delusion");
                     break;
                 case 2:
                     code = "AH";
-                    eventNameText.text = LocalizationDictionary.current.Get_Localized_Text("My Little Bunny");
+                    eventNameText.text = LanguageManager2.Instance.getText("My Little Bunny");
                     break;
                 case 3:
                     code = "AS";
-                    eventNameText.text = LocalizationDictionary.current.Get_Localized_Text("In The Illusion");
+                    eventNameText.text = LanguageManager2.Instance.getText("In The Illusion");
                     break;
                 case 4:
                     code = "GH";
-                    eventNameText.text = LocalizationDictionary.current.Get_Localized_Text("Crime and Punishment");
+                    eventNameText.text = LanguageManager2.Instance.getText("Crime and Punishment");
                     break;
                 case 5:
                     code = "GS";
-                    eventNameText.text = LocalizationDictionary.current.Get_Localized_Text("Bloody Rhapsody");
+                    eventNameText.text = LanguageManager2.Instance.getText("Bloody Rhapsody");
                     break;
                 case 6:
                     code = "CH";
-                    eventNameText.text = LocalizationDictionary.current.Get_Localized_Text("Prince and Princess");
+                    eventNameText.text = LanguageManager2.Instance.getText("Prince and Princess");
                     break;
                 case 7:
                     code = "CS";
-                    eventNameText.text = LocalizationDictionary.current.Get_Localized_Text("Owner of Shoes");
+                    eventNameText.text = LanguageManager2.Instance.getText("Owner of Shoes");
                     break;
             }
 

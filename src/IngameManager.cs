@@ -714,7 +714,7 @@ public class IngameManager : MonoBehaviour {
                     // into an ending card, numbered WeekCode / 10 + 1 (for example, 29 gives
                     // ending 3), so no dreamtime or stat change is applied.
                     if (currentWeek == 9 || currentWeek == 19 || currentWeek == 29 || currentWeek == 39) {
-                        EndingCardController.Instance.showEnding(currentWeek / 10 + 1);
+                        EndingCardController.Instance.showEnding(currentWeek / 10 + 1, true);
                         StartCoroutine(setActiveFalse_Ending());
                         return;
                     }
@@ -746,7 +746,7 @@ public class IngameManager : MonoBehaviour {
                     // In week 99, running out of question lines ends the game directly, with no
                     // system message or results screen.
                     if (currentWeek == 99) {
-                        EndingCardController.Instance.showEnding();
+                        EndingCardController.Instance.showEnding(0, true);
                         StartCoroutine(setActiveFalse_Ending());
                         return;
                     }
@@ -1087,7 +1087,7 @@ public class IngameManager : MonoBehaviour {
             // Reaching the maximum of stat 0 ends the game with ending 5 instead of moving to the
             // next week.
             if (DataManager.Instance.Flow.stats[0] >= ConstData.STATS_MAX[0]) {
-                EndingCardController.Instance.showEnding(5);
+                EndingCardController.Instance.showEnding(5, true);
                 StartCoroutine(setActiveFalse_Ending());
                 OptionManager2.Instance.PlayBGM(9, 0.5f);
             }

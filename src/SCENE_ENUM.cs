@@ -58,3 +58,14 @@ TUTORIAL,
 NEW_GAME,
 SKIP_TUTORIAL
 }
+
+public enum EFFECT
+{
+    YES
+}
+
+public enum BGM
+{
+    MID_FINISH,
+    MAIN_STEP_1
+}

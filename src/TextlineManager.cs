@@ -3061,7 +3061,7 @@ public class TextlineManager : MonoBehaviour
         string[] texts = new string[codes.Length];
         for (int i = 0; i < codes.Length; i++)
         {
-            string text = LocalizationDictionary.current.Get_Localized_Text(codes[i].ToString());
+            string text = LanguageManager2.Instance.getText(codes[i].ToString());
             texts[i] = text;
         }
 
@@ -3072,7 +3072,7 @@ public class TextlineManager : MonoBehaviour
     /// </summary>
     public string codeToString(int code)
     {
-        string text = LocalizationDictionary.current.Get_Localized_Text(code.ToString());
+        string text = LanguageManager2.Instance.getText(code.ToString());
         return text;
     }
 

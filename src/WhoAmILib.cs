@@ -13,7 +13,7 @@ using UnityEngine;
 /// split : get **
 /// [ type ] _ [ week ] _ [ char ] _ [ index ]
 ///
-public class WhoAmILib
+public static class WhoAmILib
 {
 	#region CODE_TABLE
 	private const int TYPE = 10000000, WEEK = 100000, CHAR = 10000, QUEIDX = 1000, ANSIDX = 100;
@@ -21,7 +21,7 @@ public class WhoAmILib
     
     #region GET
     
-	public static GameObject getDecendent(GameObject mother, int index)
+	public static GameObject getDecendent(this GameObject mother, int index)
 	{
 		if(index < mother.transform.childCount)
 		{

@@ -1,0 +1,127 @@
+// Stand-in for the Unity engine's player loop and coroutines. Outside Unity's API, Engine lets the
+// start program and the tests run a frame of a given length and destroy every object.
+using System.Collections;
+using System.Collections.Generic;
+using System.Linq;
+
+namespace UnityEngine
+{
+	public class YieldInstruction { }
+
+	public class WaitForSeconds : YieldInstruction
+	{
+		internal readonly float seconds;
+		public WaitForSeconds(float seconds) { this.seconds = seconds; }
+	}
+
+	public class Coroutine : YieldInstruction
+	{
+		internal MonoBehaviour owner;
+		internal readonly Stack<IEnumerator> stack = new Stack<IEnumerator>();
+		internal float resumeAt;
+		internal int yieldedFrame;
+		internal Coroutine waitFor;
+		internal bool done;
+
+		internal bool Ready
+		{
+			get
+			{
+				if (waitFor != null) return waitFor.done;
+				return yieldedFrame < Engine.frame && Time.time >= resumeAt;
+			}
+		}
+
+		// Runs to the next yield, or to the end.
+		internal void Step()
+		{
+			waitFor = null;
+			while (stack.Count > 0)
+			{
+				var top = stack.Peek();
+				if (!top.MoveNext()) { stack.Pop(); continue; }
+				yieldedFrame = Engine.frame;
+				resumeAt = 0;
+				switch (top.Current)
+				{
+					case WaitForSeconds w: resumeAt = Time.time + w.seconds; return;
+					case Coroutine c: waitFor = c; return;
+					case IEnumerator inner: stack.Push(inner); continue;
+					default: return;
+				}
+			}
+			done = true;
+			Engine.coroutines.Remove(this);
+		}
+	}
+
+	public static class Engine
+	{
+		internal static readonly List<GameObject> roots = new List<GameObject>();
+		internal static readonly List<MonoBehaviour> behaviours = new List<MonoBehaviour>();
+		internal static readonly List<Coroutine> coroutines = new List<Coroutine>();
+		internal static readonly List<Pending> invokes = new List<Pending>();
+		internal static int frame;
+
+		internal class Pending { public MonoBehaviour owner; public string method; public float at; }
+
+		internal static IEnumerable<GameObject> AllObjects()
+		{
+			var stack = new Stack<GameObject>(roots.AsEnumerable().Reverse());
+			while (stack.Count > 0)
+			{
+				var g = stack.Pop();
+				yield return g;
+				for (int i = g.transform.childCount - 1; i >= 0; i--) stack.Push(g.transform.GetChild(i).gameObject);
+			}
+		}
+
+		static bool Live(MonoBehaviour mb) { return !mb.destroyed && mb.enabled && mb.gameObject.activeInHierarchy; }
+
+		/// <summary>Runs one frame of the given length: pending Starts, Updates, coroutines, invokes.</summary>
+		public static void RunFrame(float seconds)
+		{
+			frame++;
+			Time.deltaTime = seconds;
+			Time.time += seconds;
+			foreach (var mb in behaviours.ToList())
+			{
+				if (!mb.started && Live(mb)) { mb.started = true; mb.Call("Start"); }
+			}
+			foreach (var mb in behaviours.ToList())
+			{
+				if (mb.started && Live(mb)) mb.Call("Update");
+			}
+			foreach (var co in coroutines.ToList())
+			{
+				if (coroutines.Contains(co) && co.Ready) co.Step();
+			}
+			foreach (var inv in invokes.ToList())
+			{
+				if (Time.time >= inv.at && !inv.owner.destroyed)
+				{
+					invokes.Remove(inv);
+					inv.owner.Call(inv.method);
+				}
+			}
+		}
+
+		/// <summary>Destroys every object, as a scene change does.</summary>
+		public static void DestroyAll()
+		{
+			foreach (var root in roots.ToList())
+			{
+				if (root.activeInHierarchy) root.Deactivate();
+			}
+			foreach (var g in AllObjects().ToList())
+			{
+				g.destroyed = true;
+				foreach (var c in g.components) c.destroyed = true;
+			}
+			roots.Clear();
+			behaviours.Clear();
+			coroutines.Clear();
+			invokes.Clear();
+		}
+	}
+}

@@ -1,0 +1,113 @@
+using System.IO;
+using UnityEngine;
+using Xunit;
+
+public class ScriptRulesTests
+{
+	[Fact]
+	public void StatLevelsFallInFourBandsPerStat()
+	{
+		Assert.Equal(new[] { 0, 0, 0, 3 }, ConstData.getStatLevel(new[] { 0, 6, 1, 24 }));
+		Assert.Equal(new[] { 1, 1, 2, 3 }, ConstData.getStatLevel(new[] { 10, 7, 13, 19 }));
+		Assert.Equal(new[] { 3, 0, 0, 0 }, ConstData.getStatLevel(new[] { 36, 0, 0, 0 }));
+	}
+
+	[Fact]
+	public void DreamtimeDiffFollowsWeekAndHeldDreamtime()
+	{
+		Assert.Equal(5, ConstData.getDreamtimeDiff(98, 9));
+		Assert.Equal(4, ConstData.getDreamtimeDiff(99, 0));
+		Assert.Equal(1, ConstData.getDreamtimeDiff(22, 8));
+		for (int i = 0; i < 20; i++)
+		{
+			Assert.Equal(6, ConstData.getDreamtimeDiff(22, 4));
+			Assert.InRange(ConstData.getDreamtimeDiff(22, 3), 8, 10);
+			Assert.Equal(4, ConstData.getDreamtimeDiff(4, 0));
+		}
+	}
+
+	[Fact]
+	public void CodesSplitIntoTheirPartsAndBuildBack()
+	{
+		int question = WhoAmILib.toQuestion(23, 2, 1);
+		Assert.Equal(32321000, question);
+		Assert.Equal((3, 23, 2, 1), (WhoAmILib.getType(question), WhoAmILib.getWeek(question), WhoAmILib.getCIdx(question), WhoAmILib.getQIdx(question)));
+		int response = WhoAmILib.toResponse(23, 2, 1, 2);
+		Assert.Equal(42321201, response);
+		Assert.Equal((2, 1, 423212), (WhoAmILib.getAIdx(response), WhoAmILib.getDIdx(response), WhoAmILib.getStatCode(response)));
+		Assert.Equal(12300000, WhoAmILib.toMonologue(23));
+		Assert.Equal((19720000, 19721000), (WhoAmILib.toGoodbye_Stat(2), WhoAmILib.toGoodbye_Final(2)));
+		Assert.Equal("line", WhoAmILib.filterFaceCode("$03$line"));
+	}
+
+	[Fact]
+	public void ResultFillMovesBetweenClampedRatios()
+	{
+		Assert.Equal(0.5f, WhoAmILib.getReusltFill(0, 24, 24, 0.5f), 3);
+		Assert.Equal(1f, WhoAmILib.getReusltFill(30, 40, 24, 0.2f), 3);
+		Assert.Equal(0.75f, WhoAmILib.getReusltFill(12, 18, 24, 2f), 3);
+	}
+
+	static DataManager FreshDataManager(string dir)
+	{
+		Engine.DestroyAll();
+		Application.persistentDataPath = dir;
+		var manager = new GameObject("Manager");
+		var data = manager.AddComponent<DataManager>();
+		typeof(DataManager).GetField("load_code", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).SetValue(data, -1);
+		return DataManager.Instance;
+	}
+
+	[Fact]
+	public void AFreshSaveFolderGetsDefaultsWrittenBack()
+	{
+		using var play = new Play(build: false);
+		DataManager data = FreshDataManager(play.SaveDir);
+		Assert.Equal(LOAD_TYPE.FIRST_STARTER, data.LoadType);
+		Assert.Equal(new[] { 19, 12, 12, 12 }, data.Flow.stats);
+		Assert.Equal(5, data.Archive.recentEnding);
+		Assert.Equal(-1, data.CurWeekCode);
+		Assert.False(File.Exists(Path.Combine(play.SaveDir, "FlowData.dat")));
+		foreach (string file in new[] { "ArchiveData.Dat", "SoundData.dat", "PlayerPrefs.json" })
+			Assert.True(File.Exists(Path.Combine(play.SaveDir, file)), file);
+
+		// From FIRST_STARTER only NEXT_STARTER is taken; after that any type is.
+		data.LoadType = LOAD_TYPE.LOAD_AT_RESULT;
+		Assert.Equal(LOAD_TYPE.FIRST_STARTER, data.LoadType);
+		data.LoadType = LOAD_TYPE.NEXT_STARTER;
+		data.LoadType = LOAD_TYPE.LOAD_AT_MONOLOGUE;
+		Assert.Equal(LOAD_TYPE.LOAD_AT_MONOLOGUE, data.LoadType);
+	}
+
+	[Fact]
+	public void AMalformedFlowFileFallsBackToDefaults()
+	{
+		using var play = new Play(build: false);
+		DataManager first = FreshDataManager(play.SaveDir);
+		first.Flow.stats[1] = 20;
+		first.LoadType = LOAD_TYPE.NEXT_STARTER;
+		first.Save();
+		Assert.Equal(20, FreshDataManager(play.SaveDir).Flow.stats[1]);
+
+		File.WriteAllText(Path.Combine(play.SaveDir, "FlowData.dat"), "{ not json");
+		DataManager data = FreshDataManager(play.SaveDir);
+		Assert.Equal(new[] { 19, 12, 12, 12 }, data.Flow.stats);
+		Assert.Equal(-1, data.Flow.daycode);
+		Assert.Equal(LOAD_TYPE.NEXT_STARTER, data.LoadType);
+	}
+
+	[Fact]
+	public void StatsClampWithALowerCapInWeeksEndingIn3()
+	{
+		using var play = new Play(build: false);
+		DataManager data = FreshDataManager(play.SaveDir);
+		data.updateStat(new[] { -30, 20, 20, 20 }, 23);
+		Assert.Equal(new[] { 0, 24, 23, 24 }, data.Flow.stats);
+		data.updateStat(new[] { 50, 0, 0, 0 }, 3);
+		Assert.Equal(36, data.Flow.stats[0]);
+
+		data.updateEventline(new[] { 2, 0, 0, 0, 0, 0, 0, 5 });
+		data.updateEventline(new[] { 1, 3, 0, 0, 0, 0, 0, 4 });
+		Assert.Equal(new[] { 2, 3, 0, 0, 0, 0, 0, 5 }, data.Eventline);
+	}
+}
