@@ -158,7 +158,7 @@ public static class MainScene
 		GameObject text = Btn(Txt(script, "Text"), () => im.InteractButton_scriptBox());
 		text.AddComponent<JuicedText>();
 		Child(text, "arrow").AddComponent<Animator>();
-		GameObject continueSelect = Child(script, "continueSelect");
+		GameObject continueSelect = Child(script, "continueSelect", false);
 		Btn(Child(continueSelect, "yes"), () => im.InteractButton_continue(true));
 		Btn(Child(continueSelect, "no"), () => im.InteractButton_continue(false));
 		Txt(Child(conversation, "week"), "week_text");

@@ -18,7 +18,8 @@ namespace UnityEngine
 	{
 		internal MonoBehaviour owner;
 		internal readonly Stack<IEnumerator> stack = new Stack<IEnumerator>();
-		internal float resumeAt;
+		// When it is due: the time of its yield for `yield return null`, the end of a wait otherwise.
+		internal float dueAt;
 		internal int yieldedFrame;
 		internal Coroutine waitFor;
 		internal bool done;
@@ -28,7 +29,7 @@ namespace UnityEngine
 			get
 			{
 				if (waitFor != null) return waitFor.done;
-				return yieldedFrame < Engine.frame && Time.time >= resumeAt;
+				return yieldedFrame < Engine.frame && Time.time >= dueAt;
 			}
 		}
 
@@ -41,10 +42,10 @@ namespace UnityEngine
 				var top = stack.Peek();
 				if (!top.MoveNext()) { stack.Pop(); continue; }
 				yieldedFrame = Engine.frame;
-				resumeAt = 0;
+				dueAt = Time.time;
 				switch (top.Current)
 				{
-					case WaitForSeconds w: resumeAt = Time.time + w.seconds; return;
+					case WaitForSeconds w: dueAt = Time.time + w.seconds; return;
 					case Coroutine c: waitFor = c; return;
 					case IEnumerator inner: stack.Push(inner); continue;
 					default: return;
@@ -92,7 +93,8 @@ namespace UnityEngine
 			{
 				if (mb.started && Live(mb)) mb.Call("Update");
 			}
-			foreach (var co in coroutines.ToList())
+			// As in Unity, coroutines due earlier resume first.
+			foreach (var co in coroutines.Where(c => c.Ready).OrderBy(c => c.dueAt).ToList())
 			{
 				if (coroutines.Contains(co) && co.Ready) co.Step();
 			}

@@ -42,6 +42,24 @@ public class Play : IDisposable
 		if (wait > 0) Wait(wait);
 	}
 
+	/// <summary>Waits, as a player does, until the button is shown, input is free and its line is
+	/// revealed, then clicks it.</summary>
+	public void Tap(string path)
+	{
+		for (int i = 0; i < 900; i++)
+		{
+			GameObject go = At(path);
+			JuicedText reveal = go?.GetComponent<JuicedText>();
+			if (go != null && go.activeInHierarchy && !InputBlockManager.Instance.isBlocking && (reveal == null || !reveal.IsPlaying))
+			{
+				Click(path);
+				return;
+			}
+			Engine.RunFrame(1f / 30);
+		}
+		throw new Xunit.Sdk.XunitException("never clickable: " + path);
+	}
+
 	public static GameObject At(string path) { return MainScene.Find(path); }
 	public static bool Shown(string path) { return At(path).activeInHierarchy; }
 	public static string TextAt(string path) { return At(path).GetComponent<Text>().text; }
