@@ -18,6 +18,7 @@ public class Play : IDisposable
 	{
 		Engine.DestroyAll();
 		Application.persistentDataPath = SaveDir;
+		Directory.CreateDirectory(SaveDir);
 		if (build) Start();
 	}
 
@@ -25,6 +26,33 @@ public class Play : IDisposable
 	{
 		MainScene.Build();
 		Engine.RunFrame(0);
+	}
+
+	/// <summary>A save folder prepared with the game's own save files, then the scene started on it.</summary>
+	public static Play Saved(LOAD_TYPE type, int[] stats, int weekCode = -1, bool[] merged = null, int[] events = null, int weekNum = 1, int dreamTime = 0, int recentEnding = 5, bool[] endings = null)
+	{
+		var play = new Play(build: false);
+		var flow = new FlowData();
+		flow.Synchronize(merged ?? new bool[4], events ?? new int[8], stats, weekNum, -1, dreamTime);
+		File.WriteAllText(Path.Combine(play.SaveDir, "FlowData.dat"), JsonUtility.ToJson(flow));
+		var archive = new ArchiveData { recentEnding = recentEnding, endingOccurred = endings ?? new bool[6] };
+		File.WriteAllText(Path.Combine(play.SaveDir, "ArchiveData.Dat"), JsonUtility.ToJson(archive));
+		PlayerPrefs.SetInt("load type", (int)type);
+		PlayerPrefs.SetInt("cur week code", weekCode);
+		PlayerPrefs.Save();
+		play.Start();
+		return play;
+	}
+
+	/// <summary>A DataManager outside the scene, on a save folder; load_code -1 as in the scene.</summary>
+	public static DataManager FreshData(string dir)
+	{
+		Engine.DestroyAll();
+		Application.persistentDataPath = dir;
+		var manager = new GameObject("Manager");
+		var data = manager.AddComponent<DataManager>();
+		typeof(DataManager).GetField("load_code", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(data, -1);
+		return DataManager.Instance;
 	}
 
 	public void Dispose() { Engine.DestroyAll(); }

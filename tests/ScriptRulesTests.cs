@@ -48,21 +48,11 @@ public class ScriptRulesTests
 		Assert.Equal(0.75f, WhoAmILib.getReusltFill(12, 18, 24, 2f), 3);
 	}
 
-	static DataManager FreshDataManager(string dir)
-	{
-		Engine.DestroyAll();
-		Application.persistentDataPath = dir;
-		var manager = new GameObject("Manager");
-		var data = manager.AddComponent<DataManager>();
-		typeof(DataManager).GetField("load_code", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).SetValue(data, -1);
-		return DataManager.Instance;
-	}
-
 	[Fact]
 	public void AFreshSaveFolderGetsDefaultsWrittenBack()
 	{
 		using var play = new Play(build: false);
-		DataManager data = FreshDataManager(play.SaveDir);
+		DataManager data = Play.FreshData(play.SaveDir);
 		Assert.Equal(LOAD_TYPE.FIRST_STARTER, data.LoadType);
 		Assert.Equal(new[] { 19, 12, 12, 12 }, data.Flow.stats);
 		Assert.Equal(5, data.Archive.recentEnding);
@@ -83,14 +73,14 @@ public class ScriptRulesTests
 	public void AMalformedFlowFileFallsBackToDefaults()
 	{
 		using var play = new Play(build: false);
-		DataManager first = FreshDataManager(play.SaveDir);
+		DataManager first = Play.FreshData(play.SaveDir);
 		first.Flow.stats[1] = 20;
 		first.LoadType = LOAD_TYPE.NEXT_STARTER;
 		first.Save();
-		Assert.Equal(20, FreshDataManager(play.SaveDir).Flow.stats[1]);
+		Assert.Equal(20, Play.FreshData(play.SaveDir).Flow.stats[1]);
 
 		File.WriteAllText(Path.Combine(play.SaveDir, "FlowData.dat"), "{ not json");
-		DataManager data = FreshDataManager(play.SaveDir);
+		DataManager data = Play.FreshData(play.SaveDir);
 		Assert.Equal(new[] { 19, 12, 12, 12 }, data.Flow.stats);
 		Assert.Equal(-1, data.Flow.daycode);
 		Assert.Equal(LOAD_TYPE.NEXT_STARTER, data.LoadType);
@@ -100,7 +90,7 @@ public class ScriptRulesTests
 	public void StatsClampWithALowerCapInWeeksEndingIn3()
 	{
 		using var play = new Play(build: false);
-		DataManager data = FreshDataManager(play.SaveDir);
+		DataManager data = Play.FreshData(play.SaveDir);
 		data.updateStat(new[] { -30, 20, 20, 20 }, 23);
 		Assert.Equal(new[] { 0, 24, 23, 24 }, data.Flow.stats);
 		data.updateStat(new[] { 50, 0, 0, 0 }, 3);
