@@ -122,7 +122,7 @@ public static class MainScene
 			Txt(group, "label");
 			for (int row = 0; row < 2; row++)
 			{
-				GameObject rowObj = Child(group, "row");
+				GameObject rowObj = Child(group, "row" + row);
 				for (int j = 0; j < 5; j++) Img(rowObj, j.ToString());
 			}
 		}

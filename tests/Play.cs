@@ -29,7 +29,7 @@ public class Play : IDisposable
 	}
 
 	/// <summary>A save folder prepared with the game's own save files, then the scene started on it.</summary>
-	public static Play Saved(LOAD_TYPE type, int[] stats, int weekCode = -1, bool[] merged = null, int[] events = null, int weekNum = 1, int dreamTime = 0, int recentEnding = 5, bool[] endings = null)
+	public static Play Saved(LOAD_TYPE type, int[] stats, int weekCode = -1, bool[] merged = null, int[] events = null, int weekNum = 1, int dreamTime = 0, int recentEnding = 5, bool[] endings = null, int[] eventlines = null)
 	{
 		var play = new Play(build: false);
 		var flow = new FlowData();
@@ -39,6 +39,8 @@ public class Play : IDisposable
 		File.WriteAllText(Path.Combine(play.SaveDir, "ArchiveData.Dat"), JsonUtility.ToJson(archive));
 		PlayerPrefs.SetInt("load type", (int)type);
 		PlayerPrefs.SetInt("cur week code", weekCode);
+		string[] eventlineKeys = { "DH", "DS", "AH", "AS", "GH", "GS", "CH", "CS" };
+		for (int i = 0; eventlines != null && i < 8; i++) PlayerPrefs.SetInt(eventlineKeys[i], eventlines[i]);
 		PlayerPrefs.Save();
 		play.Start();
 		return play;
