@@ -294,7 +294,7 @@ public class IngameManager : MonoBehaviour {
             main_text.text = text;
         }
         main_text.font = LanguageManager2.Instance.getFont(DataManager.Instance.Language);
-        main_text_anim.Play(true);
+        if (OptionManager2.Instance.EnableTextAnimation) main_text_anim.Play(true); else main_text_anim.Complete();
         arrow.gameObject.SetActive(false);
         StartCoroutine(conv_enableScriptBoxComponent(ifAskContinue));
     }

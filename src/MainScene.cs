@@ -339,7 +339,7 @@ public static class MainScene
 	#region input
 	/// <summary>
 	/// The object at a path under Canvas ("main/intro/play"), or, where the path's end names one
-	/// active button, that button's object.
+	/// active button or slider, its object.
 	/// </summary>
 	public static GameObject Find(string path)
 	{
@@ -349,9 +349,9 @@ public static class MainScene
 			exact = exact?.Cast<Transform>().FirstOrDefault(t => t.gameObject.name == name);
 		}
 		if (exact != null) return exact.gameObject;
-		var matches = canvas.GetComponentsInChildren<Button>()
-			.Select(b => b.gameObject)
-			.Where(g => PathOf(g).EndsWith("/" + path))
+		var matches = canvas.GetComponentsInChildren<Transform>()
+			.Select(t => t.gameObject)
+			.Where(g => (g.GetComponent<Button>() != null || g.GetComponent<Slider>() != null) && PathOf(g).EndsWith("/" + path))
 			.ToList();
 		return matches.Count == 1 ? matches[0] : null;
 	}

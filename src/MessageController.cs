@@ -93,7 +93,7 @@ public class MessageController : MonoBehaviour {
 		buttons.SetActive(false);
 		arrow.SetActive(false);
 		
-		text_anim.Play(true);
+		if(OptionManager2.Instance.EnableTextAnimation) text_anim.Play(true); else text_anim.Complete();
 		// Buttons or the arrow appear only once the text animation finishes.
 		StartCoroutine(setActive_bottom(enable_btn));
 	}
@@ -118,7 +118,7 @@ public class MessageController : MonoBehaviour {
 		text.updateSingle();
 		buttons.SetActive(false);
 		arrow.SetActive(false);
-		text_anim.Play(true);
+		if(OptionManager2.Instance.EnableTextAnimation) text_anim.Play(true); else text_anim.Complete();
 		StartCoroutine(setActive_bottom(active_btn));
 	}	
 	

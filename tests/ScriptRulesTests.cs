@@ -100,4 +100,34 @@ public class ScriptRulesTests
 		data.updateEventline(new[] { 1, 3, 0, 0, 0, 0, 0, 4 });
 		Assert.Equal(new[] { 2, 3, 0, 0, 0, 0, 0, 5 }, data.Eventline);
 	}
+
+	[Fact]
+	public void TextLookupsLogMissingKeysAndBreakLines()
+	{
+		using var play = new Play(build: false);
+		DataManager data = Play.FreshData(play.SaveDir);
+		data.Language = GAME_LANGUAGE.ENGLISH;
+		var lang = data.gameObject.AddComponent<LanguageManager2>();
+		var flags = System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic;
+		typeof(LanguageManager2).GetField("text_source", flags).SetValue(lang, new TextAsset("Key,Korean,English,ChineseSimplified,ChineseTraditional\n7,ko,one\\ntwo,cn,tw\n"));
+		typeof(LanguageManager2).GetField("font_source", flags).SetValue(lang, new[] { new Font("ko"), new Font("en"), new Font("cn"), new Font("tw") });
+
+		Assert.Equal("one\ntwo", LanguageManager2.Instance.getText(7));
+		var log = new StringWriter();
+		TextWriter stderr = System.Console.Error;
+		System.Console.SetError(log);
+		try { Assert.Null(LanguageManager2.Instance.getText(8)); }
+		finally { System.Console.SetError(stderr); }
+		Assert.Contains("there's no key: 8", log.ToString());
+		Assert.False(LanguageManager2.Instance.keyExists(8));
+		Assert.Throws<UnityException>(() => LanguageManager2.Instance.keyExists(""));
+		Assert.Equal("en", LanguageManager2.Instance.getFont(GAME_LANGUAGE.ENGLISH).name);
+	}
+
+	[Fact]
+	public void ATutorialMessageNeedsAKey()
+	{
+		using var play = new Play();
+		Assert.Throws<UnityException>(() => MessageController.Instance.EnableMessage(MESSAGE_TYPE.TUTORIAL, false));
+	}
 }
