@@ -76,6 +76,7 @@ static class Program
 		Image image = go.GetComponent<Image>();
 		if (image?.sprite != null) line.Append(" image " + image.sprite.name);
 		if (image != null && image.fillAmount < 1) line.Append(string.Format(CultureInfo.InvariantCulture, " fill {0:0.00}", image.fillAmount));
+		if (image != null && image.color.a < 1) line.Append(string.Format(CultureInfo.InvariantCulture, " alpha {0:0.00}", image.color.a));
 		Slider slider = go.GetComponent<Slider>();
 		if (slider != null) line.Append(string.Format(CultureInfo.InvariantCulture, " value {0:0.00}", slider.value));
 		Animator animator = go.GetComponent<Animator>();

@@ -339,7 +339,7 @@ public static class MainScene
 	#region input
 	/// <summary>
 	/// The object at a path under Canvas ("main/intro/play"), or, where the path's end names one
-	/// active button or slider, its object.
+	/// active button or slider, its object (the control wins over a plain object at that path).
 	/// </summary>
 	public static GameObject Find(string path)
 	{
@@ -348,13 +348,15 @@ public static class MainScene
 		{
 			exact = exact?.Cast<Transform>().FirstOrDefault(t => t.gameObject.name == name);
 		}
-		if (exact != null) return exact.gameObject;
 		var matches = canvas.GetComponentsInChildren<Transform>()
 			.Select(t => t.gameObject)
-			.Where(g => (g.GetComponent<Button>() != null || g.GetComponent<Slider>() != null) && PathOf(g).EndsWith("/" + path))
+			.Where(g => IsControl(g) && PathOf(g).EndsWith("/" + path))
 			.ToList();
-		return matches.Count == 1 ? matches[0] : null;
+		if (matches.Count == 1 && (exact == null || !IsControl(exact.gameObject))) return matches[0];
+		return exact?.gameObject;
 	}
+
+	static bool IsControl(GameObject go) { return go.GetComponent<Button>() != null || go.GetComponent<Slider>() != null; }
 
 	public static string PathOf(GameObject go)
 	{

@@ -12,8 +12,7 @@ public class ArchiveTests
 	public void ClosingAnEndingCardWalksTheArchiveBackToTheMenu()
 	{
 		using Play play = Play.Saved(LOAD_TYPE.LOAD_AT_RESULT, new[] { 36, 12, 12, 12 }, 15, events: new[] { 0, 2, 0, 0, 0, 0, 0, 0 });
-		play.Click("main/intro/play", 0.2f);
-		play.Click("continue", 9);
+		play.Continue(9);
 		play.Tap("result/next");
 		play.Wait(1.6f);
 		play.Tap("ending/card5");

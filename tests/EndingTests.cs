@@ -10,8 +10,7 @@ public class EndingTests
 	static Play Week(int[] stats, int[] events = null, bool[] merged = null)
 	{
 		Play play = Play.Saved(LOAD_TYPE.LOAD_AT_RESULT, stats, events: events, merged: merged);
-		play.Click("main/intro/play", 0.2f);
-		play.Click("continue", 9);
+		play.Continue(9);
 		return play;
 	}
 
@@ -131,8 +130,7 @@ public class EndingTests
 	public void StatZeroAtTheTopIsGameOver()
 	{
 		using Play play = Play.Saved(LOAD_TYPE.LOAD_AT_RESULT, new[] { 36, 12, 12, 12 }, 15);
-		play.Click("main/intro/play", 0.2f);
-		play.Click("continue", 9);
+		play.Continue(9);
 		Assert.True(Play.Shown("ingame/result"));
 		play.Tap("result/next");
 		Assert.Equal("bgms_9", GameObject.Find("aud_background").GetComponent<AudioSource>().clip.name);

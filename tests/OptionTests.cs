@@ -100,8 +100,7 @@ public class OptionTests
 	public void ContinuingAtTheResultShowsItWithoutAnimation()
 	{
 		using Play play = Play.Saved(LOAD_TYPE.LOAD_AT_RESULT, new[] { 19, 0, 12, 12 }, 15);
-		play.Click("main/intro/play", 0.2f);
-		play.Click("continue", 6);
+		play.Continue(6);
 		Assert.True(Play.Shown("ingame/result"));
 		Assert.Equal(19f / 36, Play.At("ingame/result/stat0/gauge_content").GetComponent<Image>().fillAmount, 3);
 		Assert.False(Play.Shown("ingame/result/autosave"));

@@ -90,6 +90,13 @@ public class Play : IDisposable
 		throw new Xunit.Sdk.XunitException("never clickable: " + path);
 	}
 
+	/// <summary>Main menu > play > continue, then waits.</summary>
+	public void Continue(float wait)
+	{
+		Click("main/intro/play", 0.2f);
+		Click("continue", wait);
+	}
+
 	public static GameObject At(string path) { return MainScene.Find(path); }
 	public static bool Shown(string path) { return At(path).activeInHierarchy; }
 	public static string TextAt(string path) { return At(path).GetComponent<Text>().text; }

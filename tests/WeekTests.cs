@@ -81,8 +81,7 @@ public class CounsellingWeekTests
 	static Play Week15(int stat0 = 19)
 	{
 		Play play = Play.Saved(LOAD_TYPE.LOAD_AT_RESULT, new[] { stat0, 0, 12, 12 });
-		play.Click("main/intro/play", 0.2f);
-		play.Click("continue", 2);
+		play.Continue(2);
 		return play;
 	}
 
