@@ -339,21 +339,21 @@ public static class MainScene
 	#region input
 	/// <summary>
 	/// The object at a path under Canvas ("main/intro/play"), or, where the path's end names one
-	/// active button or slider, its object (the control wins over a plain object at that path).
+	/// active button or slider, its object; looking for a control, that wins over a plain object.
 	/// </summary>
-	public static GameObject Find(string path)
+	public static GameObject Find(string path, bool control = false)
 	{
 		Transform exact = canvas.transform;
 		foreach (string name in path.Split('/'))
 		{
 			exact = exact?.Cast<Transform>().FirstOrDefault(t => t.gameObject.name == name);
 		}
+		if (exact != null && (!control || IsControl(exact.gameObject))) return exact.gameObject;
 		var matches = canvas.GetComponentsInChildren<Transform>()
 			.Select(t => t.gameObject)
 			.Where(g => IsControl(g) && PathOf(g).EndsWith("/" + path))
 			.ToList();
-		if (matches.Count == 1 && (exact == null || !IsControl(exact.gameObject))) return matches[0];
-		return exact?.gameObject;
+		return matches.Count == 1 ? matches[0] : exact?.gameObject;
 	}
 
 	static bool IsControl(GameObject go) { return go.GetComponent<Button>() != null || go.GetComponent<Slider>() != null; }
@@ -368,7 +368,7 @@ public static class MainScene
 	/// <summary>Clicks the button at a path; returns null, or the reason the click was refused.</summary>
 	public static string Click(string path)
 	{
-		GameObject go = Find(path);
+		GameObject go = Find(path, true);
 		Button button = go == null ? null : go.GetComponent<Button>();
 		if (button == null) return "no active button at " + path;
 		if (!go.activeInHierarchy) return path + " is hidden";
@@ -380,7 +380,7 @@ public static class MainScene
 
 	public static string Slide(string path, float value)
 	{
-		GameObject go = Find(path);
+		GameObject go = Find(path, true);
 		Slider slider = go == null ? null : go.GetComponent<Slider>();
 		if (slider == null) return "no active slider at " + path;
 		if (blocker.activeInHierarchy) return "input is blocked";
