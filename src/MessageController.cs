@@ -180,7 +180,7 @@ public class MessageController : MonoBehaviour {
 		IngameManager.Instance.saveWeekCode();
 		
 		// Saving happens only outside the tutorial.
-		if(DataManager.Instance.LoadType != LOAD_TYPE.FIRST_STARTER){
+		if(DataManager.Instance.CurWeekCode != 98){
 			// save if only not at tutorial
 			DataManager.Instance.LoadType = LOAD_TYPE.LOAD_AT_MONOLOGUE;
 			DataManager.Instance.Save(false);

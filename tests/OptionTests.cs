@@ -132,4 +132,23 @@ public class OptionTests
 		}
 		finally { Application.quitting -= onQuit; }
 	}
+
+	[Fact]
+	public void LeavingATutorialSavesNoGameToContinue()
+	{
+		using Play play = Play.Saved(LOAD_TYPE.NEXT_STARTER, new[] { 19, 12, 12, 12 });
+		play.Click("main/intro/play", 0.2f);
+		play.Click("newGame");
+		play.Tap("message/buttons/no");
+		play.Wait(6);
+		for (int i = 0; i < 10; i++) play.Tap("message/Text");
+		play.Wait(3.1f);
+		play.Tap("conversation/option");
+		play.Tap("Buttons/toMain");
+		play.Tap("message/buttons/yes");
+		play.Wait(1.6f);
+		Assert.Equal(LOAD_TYPE.NEXT_STARTER, (LOAD_TYPE)PlayerPrefs.GetInt("load type"));
+		play.Tap("main/intro/play");
+		Assert.False(Play.Shown("main/toPlay/buttons/continue"));
+	}
 }
