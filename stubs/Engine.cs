@@ -17,42 +17,22 @@ namespace UnityEngine
 	public class Coroutine : YieldInstruction
 	{
 		internal MonoBehaviour owner;
-		internal readonly Stack<IEnumerator> stack = new Stack<IEnumerator>();
+		internal IEnumerator routine;
 		// When it is due: the time of its yield for `yield return null`, the end of a wait otherwise.
 		internal float dueAt;
 		internal int yieldedFrame;
-		internal Coroutine waitFor;
-		internal bool done;
-
-		internal bool Ready
-		{
-			get
-			{
-				if (waitFor != null) return waitFor.done;
-				return yieldedFrame < Engine.frame && Time.time >= dueAt;
-			}
-		}
+		internal bool Ready { get { return yieldedFrame < Engine.frame && Time.time >= dueAt; } }
 
 		// Runs to the next yield, or to the end.
 		internal void Step()
 		{
-			waitFor = null;
-			while (stack.Count > 0)
+			if (!routine.MoveNext())
 			{
-				var top = stack.Peek();
-				if (!top.MoveNext()) { stack.Pop(); continue; }
-				yieldedFrame = Engine.frame;
-				dueAt = Time.time;
-				switch (top.Current)
-				{
-					case WaitForSeconds w: dueAt = Time.time + w.seconds; return;
-					case Coroutine c: waitFor = c; return;
-					case IEnumerator inner: stack.Push(inner); continue;
-					default: return;
-				}
+				Engine.coroutines.Remove(this);
+				return;
 			}
-			done = true;
-			Engine.coroutines.Remove(this);
+			yieldedFrame = Engine.frame;
+			dueAt = routine.Current is WaitForSeconds wait ? Time.time + wait.seconds : Time.time;
 		}
 	}
 

@@ -37,20 +37,7 @@ namespace UnityEngine
 
 	public class Behaviour : Component
 	{
-		bool isEnabled = true;
-		public bool enabled
-		{
-			get { return isEnabled; }
-			set
-			{
-				if (isEnabled == value) return;
-				isEnabled = value;
-				if (this is MonoBehaviour mb && gameObject.activeInHierarchy && mb.awoken)
-				{
-					if (value) { mb.Call("OnEnable"); } else { mb.Call("OnDisable"); }
-				}
-			}
-		}
+		public bool enabled { get; set; } = true;
 	}
 
 	public class Transform : Component, IEnumerable
@@ -58,7 +45,7 @@ namespace UnityEngine
 		internal readonly List<Transform> children = new List<Transform>();
 		Transform parentTransform;
 
-		public Transform parent { get { return parentTransform; } set { SetParent(value); } }
+		public Transform parent { get { return parentTransform; } }
 		public int childCount { get { return children.Count; } }
 		public Transform GetChild(int index) { return children[index]; }
 		public IEnumerator GetEnumerator() { return children.ToList().GetEnumerator(); }
@@ -194,11 +181,6 @@ namespace UnityEngine
 			}
 		}
 
-		internal bool HasMethod(string method)
-		{
-			return GetType().GetMethod(method, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic, null, Type.EmptyTypes, null) != null;
-		}
-
 		// The object became active in the hierarchy: Awake once, then OnEnable.
 		internal void Enter()
 		{
@@ -219,8 +201,7 @@ namespace UnityEngine
 
 		public Coroutine StartCoroutine(IEnumerator routine)
 		{
-			var co = new Coroutine { owner = this };
-			co.stack.Push(routine);
+			var co = new Coroutine { owner = this, routine = routine };
 			Engine.coroutines.Add(co);
 			co.Step();
 			return co;

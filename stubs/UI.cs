@@ -1,5 +1,6 @@
-// Stand-in for Unity's UI package (UnityEngine.UI) and its events (UnityEngine.Events): only the
-// members the game's scripts and the scene use. Nothing is drawn.
+// Stand-in for Unity's UI package (UnityEngine.UI), its events (UnityEngine.Events) and the scene
+// manager (UnityEngine.SceneManagement): only the members the game's scripts and the scene use.
+// Nothing is drawn.
 using System.Collections.Generic;
 using UnityEngine.Events;
 
