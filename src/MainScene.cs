@@ -358,7 +358,7 @@ public static class MainScene
 
 	static bool IsControl(GameObject go) { return go.GetComponent<Button>() != null || go.GetComponent<Slider>() != null; }
 
-	public static string PathOf(GameObject go)
+	static string PathOf(GameObject go)
 	{
 		string path = go.name;
 		for (Transform t = go.transform.parent; t != null && t.gameObject != canvas; t = t.parent) path = t.gameObject.name + "/" + path;
@@ -383,6 +383,7 @@ public static class MainScene
 		GameObject go = Find(path, true);
 		Slider slider = go == null ? null : go.GetComponent<Slider>();
 		if (slider == null) return "no active slider at " + path;
+		if (!go.activeInHierarchy) return path + " is hidden";
 		if (blocker.activeInHierarchy) return "input is blocked";
 		slider.value = value;
 		return null;
