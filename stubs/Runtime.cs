@@ -97,13 +97,17 @@ namespace UnityEngine
 
 	public static class Application
 	{
-		static string dataPath = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "CounselGame");
+		static string dataPath;
 
-		// The engine makes this folder before any script runs.
+		// The engine makes this folder before any script runs: here, once, when the path is set.
 		public static string persistentDataPath
 		{
-			get { Directory.CreateDirectory(dataPath); return dataPath; }
-			set { dataPath = value; }
+			get
+			{
+				if (dataPath == null) persistentDataPath = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "CounselGame");
+				return dataPath;
+			}
+			set { Directory.CreateDirectory(value); dataPath = value; }
 		}
 
 		public static event Action quitting;
@@ -153,7 +157,6 @@ namespace UnityEngine
 
 		public static void Save()
 		{
-			Directory.CreateDirectory(Application.persistentDataPath);
 			File.WriteAllText(File_, JsonSerializer.Serialize(Data));
 		}
 	}

@@ -18,7 +18,6 @@ public class Play : IDisposable
 	{
 		Engine.DestroyAll();
 		Application.persistentDataPath = SaveDir;
-		Directory.CreateDirectory(SaveDir);
 		if (build) Start();
 	}
 
