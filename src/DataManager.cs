@@ -172,7 +172,7 @@ public class DataManager : MonoBehaviour
 	[SerializeField]
 	private bool removeGameData = false;
 	[SerializeField]
-	int load_code;
+	int load_code = -1;
 
 	/// <summary>
 	/// Codes are stored in PlayerPrefs, so this mapping and fromLoadType must stay inverses.

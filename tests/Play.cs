@@ -45,14 +45,11 @@ public class Play : IDisposable
 		return play;
 	}
 
-	/// <summary>A DataManager outside the scene, on a save folder; load_code -1 as in the scene.</summary>
+	/// <summary>A DataManager outside the scene, made by its singleton on a save folder.</summary>
 	public static DataManager FreshData(string dir)
 	{
 		Engine.DestroyAll();
 		Application.persistentDataPath = dir;
-		var manager = new GameObject("Manager");
-		var data = manager.AddComponent<DataManager>();
-		typeof(DataManager).GetField("load_code", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(data, -1);
 		return DataManager.Instance;
 	}
 

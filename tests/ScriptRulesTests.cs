@@ -77,7 +77,8 @@ public class ScriptRulesTests
 		first.Flow.stats[1] = 20;
 		first.LoadType = LOAD_TYPE.NEXT_STARTER;
 		first.Save();
-		Assert.Equal(20, Play.FreshData(play.SaveDir).Flow.stats[1]);
+		DataManager reloaded = Play.FreshData(play.SaveDir);
+		Assert.Equal((20, LOAD_TYPE.NEXT_STARTER), (reloaded.Flow.stats[1], reloaded.LoadType));
 
 		File.WriteAllText(Path.Combine(play.SaveDir, "FlowData.dat"), "{ not json");
 		DataManager data = Play.FreshData(play.SaveDir);
