@@ -870,7 +870,7 @@ public class FlowManager : MonoBehaviour
 
         alreadyTalked[num] = true;
 
-        if (currentCharacter == Character.Gretel)
+        if (num == (int)Character.Gretel)
             E = 2;
         else
             E = 3;

@@ -1,5 +1,6 @@
 using System.IO;
 using UnityEngine;
+using UnityEngine.UI;
 using Xunit;
 
 public class ScriptRulesTests
@@ -130,5 +131,26 @@ public class ScriptRulesTests
 	{
 		using var play = new Play();
 		Assert.Throws<UnityException>(() => MessageController.Instance.EnableMessage(MESSAGE_TYPE.TUTORIAL, false));
+	}
+
+	[Fact]
+	public void EarlierFlowGivesGretelTwoConversationsAndTheOthersThree()
+	{
+		using var play = new Play(build: false);
+		new GameObject("Main Camera").AddComponent<Camera>();
+		var canvas = new GameObject("Canvas");
+		canvas.AddComponent<CanvasScaler>();
+		var tutorial = new GameObject("tutorial");
+		tutorial.transform.SetParent(canvas.transform);
+		var manager = new GameObject("FlowManager");
+		manager.SetActive(false);
+		FlowManager flow = manager.AddComponent<FlowManager>();
+		(flow.tutorial, flow.selectCharacter, flow.fade) = (tutorial, new GameObject("selectCharacter"), canvas.AddComponent<Animator>());
+		manager.SetActive(true);
+
+		flow.CharacterSelect((int)Character.Gretel);
+		Assert.Equal(2, Play.Field<int>(flow, "E"));
+		flow.CharacterSelect((int)Character.Dorothy);
+		Assert.Equal(3, Play.Field<int>(flow, "E"));
 	}
 }
