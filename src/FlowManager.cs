@@ -735,7 +735,7 @@ public class FlowManager : MonoBehaviour
             index = 5;
             SoundManager.current.PlayBGM(9);
         }
-        switch (daycode)
+        else switch (daycode)
         {
             case 10900000:
                 ending.transform.GetChild(1).gameObject.SetActive(true);
