@@ -292,6 +292,7 @@ public class FlowManager : MonoBehaviour
 
         for (int i = 0; i < Face.Length; i++)
         {
+            faceNum[i] = 0;
             switch (i)
             {
                 case 0:
