@@ -27,6 +27,7 @@ public class SoundManager : MonoBehaviour {
 
 	public void PlayBGM(int num)
 	{		
+        StopAllCoroutines();
         aud_b.clip = bgms[num];
         aud_b.Play();
         StartCoroutine(FadeInBGM(1f));

@@ -196,7 +196,7 @@ namespace UnityEngine
 			if (!entered) return;
 			entered = false;
 			if (enabled && awoken) Call("OnDisable");
-			Engine.coroutines.RemoveAll(c => c.owner == this);
+			StopAllCoroutines();
 		}
 
 		public Coroutine StartCoroutine(IEnumerator routine)
@@ -206,6 +206,8 @@ namespace UnityEngine
 			co.Step();
 			return co;
 		}
+
+		public void StopAllCoroutines() { Engine.coroutines.RemoveAll(c => c.owner == this); }
 
 		public void Invoke(string methodName, float time)
 		{

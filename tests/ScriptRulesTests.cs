@@ -153,4 +153,24 @@ public class ScriptRulesTests
 		flow.CharacterSelect((int)Character.Dorothy);
 		Assert.Equal(3, Play.Field<int>(flow, "E"));
 	}
+
+	[Fact]
+	public void EarlierFlowMusicStartedDuringAFadeOutKeepsPlaying()
+	{
+		using var play = new Play(build: false);
+		var manager = new GameObject("SoundManager");
+		manager.AddComponent<SaveLoadManager>();
+		SoundManager sound = manager.AddComponent<SoundManager>();
+		(sound.aud_b, sound.aud_e) = (manager.AddComponent<AudioSource>(), manager.AddComponent<AudioSource>());
+		(sound.vol_bgm, sound.vol_effect) = (manager.AddComponent<Slider>(), manager.AddComponent<Slider>());
+		sound.bgms = new[] { new AudioClip("bgms_0"), new AudioClip("bgms_1") };
+		sound.PlayBGM(0);
+		play.Wait(1.2f);
+
+		sound.StopBGM();
+		play.Wait(0.5f);
+		sound.PlayBGM(1);
+		play.Wait(1.5f);
+		Assert.Equal(("bgms_1", true), (sound.aud_b.clip.name, sound.aud_b.isPlaying));
+	}
 }
