@@ -41,6 +41,6 @@ public class InputBlockManager : MonoBehaviour {
 	public bool isBlocking{ get{ return blocker.activeSelf; } }
 
 	public void Block(float block_time){
-		endtime = Time.time + block_time;
+		endtime = Mathf.Max(endtime, Time.time + block_time);
 	}
 }

@@ -27,6 +27,7 @@ namespace UnityEngine
 	{
 		public static int Clamp(int value, int min, int max) { return value < min ? min : value > max ? max : value; }
 		public static float Clamp(float value, float min, float max) { return value < min ? min : value > max ? max : value; }
+		public static float Max(float a, float b) { return a > b ? a : b; }
 	}
 
 	public struct Color
