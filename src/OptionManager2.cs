@@ -168,6 +168,8 @@ public class OptionManager2 : MonoBehaviour {
 
 		if(gotoMain)
 		{
+			DataManager.Instance.Sound.vol_b = music_ctrl.value;
+			DataManager.Instance.Sound.vol_e = effect_ctrl.value;
 			MessageController.Instance.EnableMessage(MESSAGE_TYPE.GO_TO_MAIN, true, string.Empty);
 		}
 		else
