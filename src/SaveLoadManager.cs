@@ -52,7 +52,7 @@ public class SaveLoadManager : MonoBehaviour {
 		if (ifExistFlowData ()) 
 		{
 			BinaryFormatter bf = new BinaryFormatter ();
-			FileStream file = System.IO.File.Open (Application.persistentDataPath + "/FlowData.dat", FileMode.Open);
+			using FileStream file = System.IO.File.Open (Application.persistentDataPath + "/FlowData.dat", FileMode.Open);
 			FlowData data = (FlowData)bf.Deserialize (file);
 			flowData = data;
 			file.Close ();
@@ -64,7 +64,7 @@ public class SaveLoadManager : MonoBehaviour {
 		if (ifExistArchiveData ()) 
 		{
 			BinaryFormatter bf = new BinaryFormatter ();
-			FileStream file = System.IO.File.Open (Application.persistentDataPath + "/ArchiveData.dat", FileMode.Open);
+			using FileStream file = System.IO.File.Open (Application.persistentDataPath + "/ArchiveData.dat", FileMode.Open);
 			ArchiveData data = (ArchiveData)bf.Deserialize (file);
 			archiveData = data;
 			file.Close ();
@@ -76,7 +76,7 @@ public class SaveLoadManager : MonoBehaviour {
         if (ifExistSoundData())
         {
             BinaryFormatter bf = new BinaryFormatter();
-            FileStream file = System.IO.File.Open(Application.persistentDataPath + "/SoundData.dat", FileMode.Open);
+            using FileStream file = System.IO.File.Open(Application.persistentDataPath + "/SoundData.dat", FileMode.Open);
             SoundData data = (SoundData)bf.Deserialize(file);
             soundData = data;
             file.Close();
