@@ -17,19 +17,19 @@ public class DataManager : MonoBehaviour
 		{
 			if (instance == null)
 			{
-				GameObject asd = GameObject.Find("Manager");
-				if (asd == null)
+				GameObject manager = GameObject.Find("Manager");
+				if (manager == null)
 				{
-					asd = new GameObject("Manager");
+					manager = new GameObject("Manager");
 				}
-				DataManager dataManager = asd.GetComponent<DataManager>();
+				DataManager dataManager = manager.GetComponent<DataManager>();
 				if (dataManager != null)
 				{
 					instance = dataManager;
 				}
 				else
 				{
-					instance = asd.AddComponent<DataManager>();
+					instance = manager.AddComponent<DataManager>();
 				}
 				
 				// Wiping runs before Load, so a set removeGameData flag makes Load see no flow

@@ -12,19 +12,19 @@ public class EndingCardController : MonoBehaviour
 		{
 			if (instance == null)
 			{
-				GameObject asd = GameObject.Find("Manager");
-				if (asd == null)
+				GameObject manager = GameObject.Find("Manager");
+				if (manager == null)
 				{
-					asd = new GameObject("Manager");
+					manager = new GameObject("Manager");
 				}
-				EndingCardController endingcardcontroller = asd.GetComponent<EndingCardController>();
+				EndingCardController endingcardcontroller = manager.GetComponent<EndingCardController>();
 				if (endingcardcontroller != null)
 				{
 					instance = endingcardcontroller;
 				}
 				else
 				{
-					instance = asd.AddComponent<EndingCardController>();
+					instance = manager.AddComponent<EndingCardController>();
 				}
 			}
 			return instance;

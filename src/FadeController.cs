@@ -12,19 +12,19 @@ public class FadeController : MonoBehaviour
 		{
 			if (instance == null)
 			{
-				GameObject asd = GameObject.Find("Manager");
-				if (asd == null)
+				GameObject manager = GameObject.Find("Manager");
+				if (manager == null)
 				{
-					asd = new GameObject("Manager");
+					manager = new GameObject("Manager");
 				}
-				FadeController fadecontroller = asd.GetComponent<FadeController>();
+				FadeController fadecontroller = manager.GetComponent<FadeController>();
 				if (fadecontroller != null)
 				{
 					instance = fadecontroller;
 				}
 				else
 				{
-					instance = asd.AddComponent<FadeController>();
+					instance = manager.AddComponent<FadeController>();
 				}
 			}
 			return instance;

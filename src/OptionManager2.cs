@@ -12,16 +12,16 @@ public class OptionManager2 : MonoBehaviour {
 		{
 			if (instance == null)
 			{
-				GameObject normOb = GameObject.Find("Manager");
-				if (normOb == null)
+				GameObject manager = GameObject.Find("Manager");
+				if (manager == null)
 				{
-					normOb = new GameObject("Manager"); // Create
+					manager = new GameObject("Manager"); // Create
 				}
-				OptionManager2 this_instance = normOb.GetComponent<OptionManager2>();
+				OptionManager2 this_instance = manager.GetComponent<OptionManager2>();
 				if (this_instance != null) { instance = this_instance; }
 				else
 				{                
-					instance = normOb.AddComponent<OptionManager2>();
+					instance = manager.AddComponent<OptionManager2>();
 				}
 			}
 			return instance;

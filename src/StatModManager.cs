@@ -11,16 +11,16 @@ public class StatModManager : MonoBehaviour
 		{
 			if (instance == null)
 			{
-				GameObject normOb = GameObject.Find("Manager");
-				if (normOb == null)
+				GameObject manager = GameObject.Find("Manager");
+				if (manager == null)
 				{
-					normOb = new GameObject("Manager"); // Create
+					manager = new GameObject("Manager"); // Create
 				}
-				StatModManager this_instance = normOb.GetComponent<StatModManager>();
+				StatModManager this_instance = manager.GetComponent<StatModManager>();
 				if (this_instance != null) { instance = this_instance; }
 				else
 				{                
-					instance = normOb.AddComponent<StatModManager>();
+					instance = manager.AddComponent<StatModManager>();
 				}
 				instance.Initialize();
 			}
