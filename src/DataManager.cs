@@ -54,8 +54,8 @@ public class DataManager : MonoBehaviour
 	private FlowData flow_data = new FlowData();
 	public FlowData Flow { get { return flow_data; } }
 
-	private ArchiveData archieve_data = new ArchiveData();
-	public ArchiveData Archive { get { return archieve_data; } }
+	private ArchiveData archive_data = new ArchiveData();
+	public ArchiveData Archive { get { return archive_data; } }
 
 	private SoundData sound_data = new SoundData();
 	public SoundData Sound { get { return sound_data; } }
@@ -219,7 +219,7 @@ public class DataManager : MonoBehaviour
 		{
 			SaveFile<FlowData>(flow_data, file_name[0]);
 		}
-		SaveFile<ArchiveData>(archieve_data, file_name[1]);
+		SaveFile<ArchiveData>(archive_data, file_name[1]);
 		SaveFile<SoundData>(sound_data, file_name[2]);
 
 		switch(language)
@@ -292,11 +292,11 @@ public class DataManager : MonoBehaviour
 				loadtype = LOAD_TYPE.LOAD_AT_RESULT;
 			}
 		}
-		if (!LoadFile<ArchiveData>(ref this.archieve_data, file_name[1]))
+		if (!LoadFile<ArchiveData>(ref this.archive_data, file_name[1]))
 		{
-			this.archieve_data = new ArchiveData();
-			this.archieve_data.endingOccurred = new bool[6];
-			this.archieve_data.recentEnding = 5;
+			this.archive_data = new ArchiveData();
+			this.archive_data.endingOccurred = new bool[6];
+			this.archive_data.recentEnding = 5;
 			error_flag = true;
 			// This check runs after the flow file's, so a missing archive file overrides the load
 			// type to FIRST_STARTER.

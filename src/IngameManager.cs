@@ -475,7 +475,7 @@ public class IngameManager : MonoBehaviour {
     #endregion
     #endregion
 
-    #region SELECT CHARCTER
+    #region SELECT CHARACTER
     void char_Show() {
         arrow.gameObject.SetActive(false);
         main_text.text = string.Empty;
@@ -535,10 +535,10 @@ public class IngameManager : MonoBehaviour {
         InputBlockManager.Instance.Block(1);
     }
 
-    void ans_setSelectAnswer(int quiestion_code) {
-        int week = WhoAmILib.getWeek(quiestion_code);
-        int cidx = WhoAmILib.getCIdx(quiestion_code);
-        int qidx = WhoAmILib.getQIdx(quiestion_code);
+    void ans_setSelectAnswer(int question_code) {
+        int week = WhoAmILib.getWeek(question_code);
+        int cidx = WhoAmILib.getCIdx(question_code);
+        int qidx = WhoAmILib.getQIdx(question_code);
         for (int i = 0; i < answers.Length; i++) {
             answers[i].Key = WhoAmILib.toAnswer(week, cidx, qidx, i).ToString();
             answers[i].updateSingle();
@@ -613,7 +613,7 @@ public class IngameManager : MonoBehaviour {
 
     void result_setStatFill(int[] fr, int[] to, float ratio) {
         for (int i = 0; i < gauge.Length; i++)
-            gauge[i].fillAmount = WhoAmILib.getReusltFill(fr[i], to[i], ConstData.STATS_MAX[i], ratio);
+            gauge[i].fillAmount = WhoAmILib.getResultFill(fr[i], to[i], ConstData.STATS_MAX[i], ratio);
     }
 
     IEnumerator result_Animation(int[] stats, int[] stats_mod) {

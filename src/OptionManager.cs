@@ -69,9 +69,9 @@ public class OptionManager : MonoBehaviour {
 		credit.SetActive (false);
 	}
 
-	public void ChangeTextAnimation(bool onAnimtion)
+	public void ChangeTextAnimation(bool onAnimation)
 	{
-		if(onAnimtion)
+		if(onAnimation)
 		{
 			textAnimation = true;
 			button_textAnimation[0].color = new Color(0f, 0f, 0f, 255f/255f);

@@ -116,7 +116,7 @@ public static class WhoAmILib
     public static int toAnswer(int week, int cidx, int qidx, int aidx) { return 40000000 + week * WEEK + cidx * CHAR + qidx * QUEIDX + aidx * ANSIDX; }
     public static int toResponse(int week, int cidx, int qidx, int aidx) { return toAnswer(week, cidx, qidx, aidx) + 1; }
 
-	public static float getReusltFill(int fr, int to, int max, float ratio)
+	public static float getResultFill(int fr, int to, int max, float ratio)
 	{
 		float fr_ = Mathf.Clamp((float)fr/max, 0f, 1f);
 		float to_ = Mathf.Clamp((float)to/max, 0f, 1f);

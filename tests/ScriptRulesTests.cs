@@ -44,9 +44,9 @@ public class ScriptRulesTests
 	[Fact]
 	public void ResultFillMovesBetweenClampedRatios()
 	{
-		Assert.Equal(0.5f, WhoAmILib.getReusltFill(0, 24, 24, 0.5f), 3);
-		Assert.Equal(1f, WhoAmILib.getReusltFill(30, 40, 24, 0.2f), 3);
-		Assert.Equal(0.75f, WhoAmILib.getReusltFill(12, 18, 24, 2f), 3);
+		Assert.Equal(0.5f, WhoAmILib.getResultFill(0, 24, 24, 0.5f), 3);
+		Assert.Equal(1f, WhoAmILib.getResultFill(30, 40, 24, 0.2f), 3);
+		Assert.Equal(0.75f, WhoAmILib.getResultFill(12, 18, 24, 2f), 3);
 	}
 
 	[Fact]
