@@ -372,40 +372,31 @@ public class FlowManager : MonoBehaviour
         else
         {
             int dc = daycode / 100000 % 100;
-            int ljoec = dc / 5;
-            string code = null;
-            switch (ljoec)
+            int eventlineNum = dc / 5;
+            switch (eventlineNum)
             {
                 case 0:
-                    code = "DH";
                     eventNameText.text = LanguageManager2.Instance.getText("Sweet Home");
                     break;
                 case 1:
-                    code = "DS";
                     eventNameText.text = LanguageManager2.Instance.getText("Depression and Delusion");
                     break;
                 case 2:
-                    code = "AH";
                     eventNameText.text = LanguageManager2.Instance.getText("My Little Bunny");
                     break;
                 case 3:
-                    code = "AS";
                     eventNameText.text = LanguageManager2.Instance.getText("In The Illusion");
                     break;
                 case 4:
-                    code = "GH";
                     eventNameText.text = LanguageManager2.Instance.getText("Crime and Punishment");
                     break;
                 case 5:
-                    code = "GS";
                     eventNameText.text = LanguageManager2.Instance.getText("Bloody Rhapsody");
                     break;
                 case 6:
-                    code = "CH";
                     eventNameText.text = LanguageManager2.Instance.getText("Prince and Princess");
                     break;
                 case 7:
-                    code = "CS";
                     eventNameText.text = LanguageManager2.Instance.getText("Owner of Shoes");
                     break;
             }
@@ -825,12 +816,12 @@ public class FlowManager : MonoBehaviour
                 alreadyTalked[i] = true;
         }
 
-        bool dh = false;
+        bool anyoneLeft = false;
         for (int i = 0; i < alreadyTalked.Length; i++)
         {
             characterSelectMother.transform.GetChild(i).gameObject.SetActive(!alreadyTalked[i]);
             if (!alreadyTalked[i])
-                dh = true;
+                anyoneLeft = true;
         }
 
         if (weekNum > 0)
@@ -847,7 +838,7 @@ public class FlowManager : MonoBehaviour
                 characterSelectMother.transform.GetChild(4).gameObject.SetActive(false);
         }
 
-        if (!dh)
+        if (!anyoneLeft)
         {
             selectCharacter.SetActive(false);
 
@@ -1110,12 +1101,12 @@ public class FlowManager : MonoBehaviour
             temp = Mathf.Clamp(temp, 0, stats_max[i]);
             if (temp >= stats_max[i] && i > 0)
             {
-                int addiction = i * 1000000 + 10300000;
-                if (daycode == addiction)
+                int fourthEventCode = i * 1000000 + 10300000;
+                if (daycode == fourthEventCode)
                     temp = stats_max[i] - 1;
             }
             stats[i] = temp;
-            gaugeContent[i].fillAmount = ((float)stats[i]) / ((float)stats_max[i]);
+            gaugeContent[i].fillAmount = (float)stats[i] / stats_max[i];
 
             if (stats[i] <= stats_max[i] / 4)
                 statLevel[i] = 0;
@@ -1468,9 +1459,9 @@ public class FlowManager : MonoBehaviour
 
         int dc = daycode / 100000;
         dc %= 100;
-        int ljoec = dc / 5;
+        int eventlineNum = dc / 5;
         string code = null;
-        switch (ljoec)
+        switch (eventlineNum)
         {
             case 0:
                 code = "DH";
@@ -1498,10 +1489,10 @@ public class FlowManager : MonoBehaviour
                 break;
         }
 
-        ljoec = dc % 5 + 1;
-        if (ljoec > PlayerPrefs.GetInt(code))
+        eventlineNum = dc % 5 + 1;
+        if (eventlineNum > PlayerPrefs.GetInt(code))
         {
-            PlayerPrefs.SetInt(code, ljoec);
+            PlayerPrefs.SetInt(code, eventlineNum);
             PlayerPrefs.Save();
         }
     }
