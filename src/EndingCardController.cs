@@ -39,7 +39,7 @@ public class EndingCardController : MonoBehaviour
 	/// </summary>
 	public void showEnding(int index)
 	{
-		OptionManager2.Instance.playEffect(0);
+		OptionManager2.Instance.playEffect((int)EFFECT.YES);
 		showEnding(index, false);
 	}
 
@@ -122,7 +122,7 @@ public class EndingCardController : MonoBehaviour
 	IEnumerator closeEnding_IE()
 	{
 		InputBlockManager.Instance.Block(3);
-		OptionManager2.Instance.playEffect(0);
+		OptionManager2.Instance.playEffect((int)EFFECT.YES);
 		OptionManager2.Instance.StopBGM(1f);
 		FadeController.Instance.ApplyBasicFade(FADE_TYPE.BLACK_OUT);
 		yield return new WaitForSeconds(1.5f);
@@ -140,7 +140,7 @@ public class EndingCardController : MonoBehaviour
 		yield return new WaitForSeconds(0.5f);
 
 		// BGM 1 follows ending 0, BGM 0 follows any other ending.
-		int bgm_index = DataManager.Instance.Archive.recentEnding == 0 ? 1 : 0;
+		int bgm_index = DataManager.Instance.Archive.recentEnding == 0 ? (int)BGM.MAIN_STEP_1 : (int)BGM.MID_FINISH;
 		OptionManager2.Instance.PlayBGM(bgm_index, 1f);
 	}
 }

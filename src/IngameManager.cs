@@ -1111,7 +1111,7 @@ public class IngameManager : MonoBehaviour {
         MainManager.Instance.gotoMain();
         yield return new WaitForSeconds(1.5f);
         // The main menu track depends on whether any ending has been reached.
-        int bgm_index = DataManager.Instance.Archive.recentEnding == 0 ? 1 : 0;
+        int bgm_index = DataManager.Instance.Archive.recentEnding == 0 ? (int)BGM.MAIN_STEP_1 : (int)BGM.MID_FINISH;
         OptionManager2.Instance.PlayBGM(bgm_index, 1f);
         for (int i = 0; i < ingame.transform.childCount; i++) {
             WhoAmILib.getDecendent(ingame, i).SetActive(false);

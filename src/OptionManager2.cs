@@ -95,7 +95,7 @@ public class OptionManager2 : MonoBehaviour {
 			case GAME_LANGUAGE.CHINESE_CN: { language_index = 2; break; }
 			case GAME_LANGUAGE.CHINESE_TW: { language_index = 3; break; }
 		}
-		int bgm_num = (DataManager.Instance.Archive.recentEnding == 0)? 1 : 0;
+		int bgm_num = (DataManager.Instance.Archive.recentEnding == 0)? (int)BGM.MAIN_STEP_1 : (int)BGM.MID_FINISH;
 		PlayBGM(bgm_num, 0.5f);
 	}
 
@@ -112,7 +112,7 @@ public class OptionManager2 : MonoBehaviour {
 		WhoAmILib.getDecendent(main_buttons, 4).SetActive(!open_at_main);
 
 		InteractButton_SwitchOption(0);
-		playEffect(0);
+		playEffect((int)EFFECT.YES);
 	}
 
 	public void SyncVolume(bool isMusic)
@@ -140,7 +140,7 @@ public class OptionManager2 : MonoBehaviour {
 
 		if(index == 1) { InteractButton_SelectLanguage(language_index); }
 
-		playEffect(0);
+		playEffect((int)EFFECT.YES);
 	}
 
 	public void InteractButton_TextAnimation(bool enable)
@@ -149,7 +149,7 @@ public class OptionManager2 : MonoBehaviour {
 		{
 			enable_text_animation = enable;
 			setTextAnimCheckColor();
-			playEffect(0);
+			playEffect((int)EFFECT.YES);
 		}
 	}
 
@@ -177,7 +177,7 @@ public class OptionManager2 : MonoBehaviour {
 			option.SetActive(false);
 			TextLocalizer.updateAll();
 			MainManager.Instance.setIntro();
-			playEffect(0);
+			playEffect((int)EFFECT.YES);
 
 			/// SAVE
 			DataManager.Instance.Sound.vol_b = music_ctrl.value;
@@ -194,7 +194,7 @@ public class OptionManager2 : MonoBehaviour {
 
 	public void InteractButton_SelectLanguage(int index)
 	{
-		if (index != language_index) { playEffect(0); }
+		if (index != language_index) { playEffect((int)EFFECT.YES); }
 
 		float base_alpha = 120/255f;
 		for(int i=0; i<language_check_box.Length; i++)
@@ -203,7 +203,7 @@ public class OptionManager2 : MonoBehaviour {
 			language_check_box[i].color = new Color(0f, 0f, 0f, alpha);
 		}
 
-		DataManager.Instance.Language = (GAME_LANGUAGE)((index == 0)? 1: ((index == 1)? 0 : ((index == 2)? 2 : 3)));
+		DataManager.Instance.Language = (index == 0)? GAME_LANGUAGE.KOREAN : ((index == 1)? GAME_LANGUAGE.ENGLISH : ((index == 2)? GAME_LANGUAGE.CHINESE_CN : GAME_LANGUAGE.CHINESE_TW));
 		language_index = index;
 
 		title.updateSingle();
