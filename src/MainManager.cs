@@ -286,7 +286,6 @@ public class MainManager : MonoBehaviour {
 		yield return new WaitForSeconds(1.5f);
 		FadeController.Instance.ApplyBasicFade(FADE_TYPE.BLACK_IN);
 		main.SetActive(true);
-		float original_volume = OptionManager2.Instance.EffectAud.volume;
 		InteractButton_SwitchInMain(0, false);
 	}
 }

@@ -18,10 +18,8 @@ public class SaveLoadManager : MonoBehaviour {
 	{
 		BinaryFormatter bf = new BinaryFormatter();
 		FileStream file = System.IO.File.Create (Application.persistentDataPath + "/FlowData.dat");
-		FlowData data = new FlowData ();
-		data = flowData;
 
-		bf.Serialize (file, data);
+		bf.Serialize (file, flowData);
 		file.Close ();
 	}
 
@@ -29,10 +27,8 @@ public class SaveLoadManager : MonoBehaviour {
 	{
 		BinaryFormatter bf = new BinaryFormatter();
 		FileStream file = System.IO.File.Create (Application.persistentDataPath + "/ArchiveData.dat");
-		ArchiveData data = new ArchiveData ();
-		data = archiveData;
 
-		bf.Serialize (file, data);
+		bf.Serialize (file, archiveData);
 		file.Close ();
 	}
 
@@ -40,10 +36,8 @@ public class SaveLoadManager : MonoBehaviour {
     {
         BinaryFormatter bf = new BinaryFormatter();
         FileStream file = System.IO.File.Create(Application.persistentDataPath + "/SoundData.dat");
-        SoundData data = new SoundData();
-        data = soundData;
 
-        bf.Serialize(file, data);
+        bf.Serialize(file, soundData);
         file.Close();
     }
 
@@ -53,8 +47,7 @@ public class SaveLoadManager : MonoBehaviour {
 		{
 			BinaryFormatter bf = new BinaryFormatter ();
 			using FileStream file = System.IO.File.Open (Application.persistentDataPath + "/FlowData.dat", FileMode.Open);
-			FlowData data = (FlowData)bf.Deserialize (file);
-			flowData = data;
+			flowData = (FlowData)bf.Deserialize (file);
 			file.Close ();
 		}
 	}
@@ -65,8 +58,7 @@ public class SaveLoadManager : MonoBehaviour {
 		{
 			BinaryFormatter bf = new BinaryFormatter ();
 			using FileStream file = System.IO.File.Open (Application.persistentDataPath + "/ArchiveData.dat", FileMode.Open);
-			ArchiveData data = (ArchiveData)bf.Deserialize (file);
-			archiveData = data;
+			archiveData = (ArchiveData)bf.Deserialize (file);
 			file.Close ();
 		}
 	}
@@ -77,8 +69,7 @@ public class SaveLoadManager : MonoBehaviour {
         {
             BinaryFormatter bf = new BinaryFormatter();
             using FileStream file = System.IO.File.Open(Application.persistentDataPath + "/SoundData.dat", FileMode.Open);
-            SoundData data = (SoundData)bf.Deserialize(file);
-            soundData = data;
+            soundData = (SoundData)bf.Deserialize(file);
             file.Close();
         }
     }

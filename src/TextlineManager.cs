@@ -3061,8 +3061,7 @@ public class TextlineManager : MonoBehaviour
         string[] texts = new string[codes.Length];
         for (int i = 0; i < codes.Length; i++)
         {
-            string text = LanguageManager2.Instance.getText(codes[i].ToString());
-            texts[i] = text;
+            texts[i] = LanguageManager2.Instance.getText(codes[i].ToString());
         }
 
         return texts;
@@ -3072,8 +3071,7 @@ public class TextlineManager : MonoBehaviour
     /// </summary>
     public string codeToString(int code)
     {
-        string text = LanguageManager2.Instance.getText(code.ToString());
-        return text;
+        return LanguageManager2.Instance.getText(code.ToString());
     }
 
     /// <summary>
