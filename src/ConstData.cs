@@ -36,8 +36,8 @@ internal class ConstData{
 		}else if(week == 99){
 			diff = 4; // weekcode 99
 		}else if(cur_dreamtime > 7){
-			// Unity's int Random.Range excludes the upper bound, so this is always 1, and line 44
-			// always adds 0.
+			// Unity's int Random.Range excludes the upper bound, so this is always 1, and the
+			// Range(0, 1) below always adds 0.
 			diff = Random.Range(1, 2);
 		}else{
 			int max = maxTime[week];

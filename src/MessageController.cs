@@ -188,7 +188,7 @@ public class MessageController : MonoBehaviour {
 
 		InputBlockManager.Instance.Block(3);
 		
-		// 2. move to Main
+		// move to Main
 		FadeController.Instance.ApplyBasicFade(FADE_TYPE.BLACK_OUT);
 		yield return new WaitForSeconds(1.5f);
 		

@@ -141,7 +141,7 @@ internal class WeekData{
 				}
 
 				// Zero stats take priority, then low candidates, then high ones; all four merged
-				// can't reach here because line 149 catches that case.
+				// can't reach here because the merged check above catches that case.
 				List<int> candidates = (candidates_zero.Count > 0) ? candidates_zero : (candidates_low.Count > 0)? candidates_low : candidates_high;
 				int rand_index = candidates[Random.Range(0, candidates.Count)];
 				// Each candidate owns five codes, so candidate 3 with two past events gives 17; a
