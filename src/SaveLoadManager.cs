@@ -48,7 +48,6 @@ public class SaveLoadManager : MonoBehaviour {
 			BinaryFormatter bf = new BinaryFormatter ();
 			using FileStream file = System.IO.File.Open (Application.persistentDataPath + "/FlowData.dat", FileMode.Open);
 			flowData = (FlowData)bf.Deserialize (file);
-			file.Close ();
 		}
 	}
 
@@ -59,7 +58,6 @@ public class SaveLoadManager : MonoBehaviour {
 			BinaryFormatter bf = new BinaryFormatter ();
 			using FileStream file = System.IO.File.Open (Application.persistentDataPath + "/ArchiveData.dat", FileMode.Open);
 			archiveData = (ArchiveData)bf.Deserialize (file);
-			file.Close ();
 		}
 	}
 
@@ -70,7 +68,6 @@ public class SaveLoadManager : MonoBehaviour {
             BinaryFormatter bf = new BinaryFormatter();
             using FileStream file = System.IO.File.Open(Application.persistentDataPath + "/SoundData.dat", FileMode.Open);
             soundData = (SoundData)bf.Deserialize(file);
-            file.Close();
         }
     }
 
